@@ -64,7 +64,7 @@ namespace LD52.Characters
         /// </summary>
         public bool IsSpawnpointOrderInPreperation(int index)
         {
-            if(index == foodOrderIndex && foodOrderIndex > -1)
+            if(index == foodOrderSpawnPosition && foodOrderIndex > -1)
             {
                 return true;
             }
@@ -78,7 +78,7 @@ namespace LD52.Characters
         /// </summary>
         public bool IsSpawnpointOrderReady(int index)
         {
-            if (index == foodOrderIndex && foodOrderIndex > -1) // In preperation not ready
+            if (index == foodOrderSpawnPosition && foodOrderIndex > -1) // In preperation not ready
             {
                 return false;
             }
@@ -108,7 +108,7 @@ namespace LD52.Characters
         {
             for (int i = 0; i < spawnPoints.Length; i++)
             {
-                if (spawnPoints[i] == foodOrder.Type && i == foodOrderIndex && foodOrderIndex > -1)
+                if (spawnPoints[i] == foodOrder.Type && i == foodOrderSpawnPosition && foodOrderIndex > -1)
                 {
                     index = i;
                     // This is the fraction done: a recipe duration of 4 with 1 left gives 0.75.
@@ -274,6 +274,7 @@ namespace LD52.Characters
         public void Restart()
         {
             foodOrders.Clear();
+            foodOrderIndex = -1;
             for (int i = 0; i < spawnPoints.Length; i++)
             {
                 spawnPoints[i] = CookingRecipeType.None;
