@@ -31,11 +31,6 @@ namespace UnityEngine
         {
             return Host.Components.Where(c => c.gameObject.activeSelf).OfType<T>().ToArray();
         }
-
-        public override string ToString()
-        {
-            return name;
-        }
     }
 
     public class GameObject : Object
@@ -103,8 +98,6 @@ namespace UnityEngine
             get => gameObject.name;
             set => gameObject.name = value;
         }
-
-        public string tag => gameObject.tag;
 
         public bool CompareTag(string value)
         {

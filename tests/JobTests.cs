@@ -95,7 +95,7 @@ namespace LD52.Tests
 
             level.Frames(150);
             Assert.True(taken.IsActive);
-            Assert.Equal(1f, level.seaweeds[0].GetComponent<Animator>().GetFloat("Blend"), 1);
+            Assert.Equal(1f, taken.GetComponent<Animator>().GetFloat("Blend"), 1);
         }
 
         [Fact]
