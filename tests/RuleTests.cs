@@ -128,6 +128,17 @@ namespace LD52.Tests
         }
 
         [Fact]
+        public void RestartDrawsATakenSeaweedFullyGrown()
+        {
+            var seaweed = level.seaweeds[0];
+            seaweed.Consume();
+
+            level.Click("Restart");
+            Assert.True(seaweed.IsActive);
+            Assert.Equal(1f, seaweed.GetComponent<Animator>().GetFloat("Blend"));
+        }
+
+        [Fact]
         public void CameraIndexOutOfRangeChangesNothing()
         {
             var cameras = GameObject.FindGameObjectWithTag("GameController").GetComponent<CameraManagerModule>();

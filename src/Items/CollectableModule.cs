@@ -71,8 +71,8 @@ namespace LD52.Items
         public void Restart()
         {
             // Makes the item active even if it was midway through regrowing.
-            ReActivate();
             RegenerationTime = 0.0f;
+            ReActivate();
         }
 
         private void OnDrawGizmos()
