@@ -122,6 +122,8 @@ namespace UnityEngine
     {
         public static int Clamp(int value, int min, int max) => Math.Max(min, Math.Min(max, value));
 
+        public static int Min(int a, int b) => Math.Min(a, b);
+
         public static float Lerp(float a, float b, float t) => a + (b - a) * Math.Clamp(t, 0f, 1f);
 
         /// <summary>

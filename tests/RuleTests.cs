@@ -35,7 +35,7 @@ namespace LD52.Tests
             level.playerStorage.states[0] = new StorageState(3, 3);
             level.storage.states[0] = new StorageState(9, 10);
             StorageModule.TransferStorage(level.playerStorage, level.storage, StorageStateType.Seaweed, 3);
-            Assert.Equal(0, level.playerStorage.states[0].Current);
+            Assert.Equal(2, level.playerStorage.states[0].Current);
             Assert.Equal(10, level.storage.states[0].Current);
 
             level.playerStorage.states[0] = new StorageState(3, 3);

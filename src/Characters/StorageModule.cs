@@ -135,14 +135,15 @@ namespace LD52.Characters
         }
 
         /// <summary>
-        /// The amount is clamped to what the source holds, so asking for 5 with 2 held moves 2.
-        /// Nothing moves and nobody is notified when the source has none or lacks the type.
+        /// The amount is clamped to what the source holds and the destination has room for, so
+        /// asking for 5 with 2 held moves 2. Nothing moves and nobody is notified when the source
+        /// has none, the destination is full, or either lacks the type.
         /// </summary>
         public static void TransferStorage(StorageModule fromStorage, StorageModule toStorage, StorageStateType type, int amount = 1)
         {
-            if(fromStorage.TryGetState(type, out StorageState fromState))
+            if(fromStorage.TryGetState(type, out StorageState fromState) && toStorage.TryGetState(type, out StorageState toState))
             {
-                int amountToTransfer = Mathf.Clamp(amount, 0, fromState.Current);
+                int amountToTransfer = Mathf.Clamp(amount, 0, Mathf.Min(fromState.Current, toState.Max - toState.Current));
                 if(amountToTransfer > 0)
                 {
                     Debug.LogFormat("TransferStorage: {0} -> {1}", fromStorage.name, toStorage.name);
