@@ -86,7 +86,7 @@ namespace LD52.Tests
         }
 
         [Fact]
-        public void TableStartsNothingWithoutAFreeSlotAndDropsTheDishOnRestart()
+        public void TableStartsNothingWithoutAFreeSlotOrARecipeAndDropsTheDishOnRestart()
         {
             var table = level.cookingTable;
             table.AddFoodOrderRequest(Salad);
@@ -99,8 +99,10 @@ namespace LD52.Tests
             Assert.Equal(4, level.storage.states[0].Current);
 
             table.Restart();
+            table.AddFoodOrderRequest(new FoodOrder(CookingRecipeType.Max));
             table.AddFoodOrderRequest(Salad);
             Assert.True(table.TryProcessFoodOrder(1f));
+            Assert.True(table.IsSpawnpointOrderInPreperation(0));
             table.Restart();
             Assert.False(table.IsSpawnpointOrderInPreperation(0));
 

@@ -123,8 +123,8 @@ namespace LD52.Characters
 
         private bool TryGetResourcesForOrder(CookingRecipeType type, out float duration, out StorageRemovelOrder[] usedStorageList)
         {
-            // The recipe stays Invalid when nothing matches, and with several matches the last one
-            // wins.
+            // The recipe stays Invalid when nothing matches, and is then not available; with several
+            // matches the last one wins.
             CookingRecipe foodRecipe = CookingRecipe.Invalid;
             for (int i = 0; i < config.recipes.Length; i++)
             {
@@ -134,7 +134,7 @@ namespace LD52.Characters
                 }
             }
 
-            bool[] ingredientsFound = new bool[foodRecipe.Incredients.Length];
+            bool[] ingredientsFound = new bool[foodRecipe.Incredients?.Length ?? 0];
             List<StorageRemovelOrder> usedStorage = new List<StorageRemovelOrder>();
 
             if (foodRecipe.Type != CookingRecipeType.None)
@@ -161,7 +161,7 @@ namespace LD52.Characters
 
             // This is true only when every ingredient was found. Nothing is deducted here; the
             // caller applies the removal orders.
-            bool foodOrderAvailable = true;
+            bool foodOrderAvailable = foodRecipe.Type != CookingRecipeType.None;
             for (int i = 0; i < ingredientsFound.Length; i++)
             {
                 if (!ingredientsFound[i])
