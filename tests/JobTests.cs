@@ -164,11 +164,10 @@ namespace LD52.Tests
         }
 
         [Fact]
-        public void CancelFocusesPlayAndKeepsItSubmitClicksItCancelClears()
+        public void MenuStartsOnPlayAndKeepsItSubmitClicksItCancelClears()
         {
             var play = level.buttons["Play"].gameObject;
 
-            level.Press("Cancel");
             level.Frames(1);
             Assert.Equal(play, level.eventSystem.currentSelectedGameObject);
 

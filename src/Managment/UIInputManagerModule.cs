@@ -25,6 +25,7 @@ namespace LD52.Managment
             }
 
             FocusButton(firstFocus);
+            menuActive = true;
         }
 
         void Update()
