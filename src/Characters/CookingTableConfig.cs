@@ -12,7 +12,7 @@ namespace LD52.Characters
         /// These are offsets from the table position, one per dish slot. The table sizes its slot
         /// array from this length.
         /// </summary>
-        public Vector2[] spawnPoints = new Vector2[4] { new Vector2(-.25f, .25f), new Vector2(.25f, .25f), new Vector2(-.25f, -.25f), new Vector2(.25f, .25f) };
+        public Vector2[] spawnPoints = new Vector2[4] { new Vector2(-.25f, .25f), new Vector2(.25f, .25f), new Vector2(-.25f, -.25f), new Vector2(.25f, -.25f) };
 
         public CookingRecipe[] recipes = new CookingRecipe[2];
 
