@@ -76,10 +76,10 @@ namespace LD52.Characters
                 Vector3 direction = (targetCoord - transform.position);
                 float dot = Vector3.Dot(transform.right, direction.normalized);
 
-                float smoothTime = 0f;
+                float speedVelocity = 0f;
                 // The target speed runs from 0.1 when facing away to 5 when facing the target.
                 // Mathf.Lerp clamps the dot, so any dot of 0 or less gives 0.1.
-                currentSpeed = Mathf.SmoothDamp(currentSpeed, Mathf.Lerp(.1f, 5f, dot), ref smoothTime, .1f);
+                currentSpeed = Mathf.SmoothDamp(currentSpeed, Mathf.Lerp(.1f, 5f, dot), ref speedVelocity, .1f);
 
                 Vector3 pos = transform.position + (currentSpeed * Time.deltaTime * transform.right);
                 rigidbody2D.MovePosition(pos);

@@ -25,10 +25,10 @@ namespace LD52.Characters
                 Vector3 direction = (transform.position + (Vector3)input.MovementAxis) - transform.position;
                 float dot = Vector3.Dot(transform.up, direction.normalized);
 
-                float smoothTime = 0f;
+                float speedVelocity = 0f;
                 // Speed blends from speed.x to speed.y by how well the facing matches the input,
                 // so turning slows the swimmer.
-                currentSpeed = Mathf.SmoothDamp(currentSpeed,  Mathf.Lerp(config.speed.x, config.speed.y, dot), ref smoothTime, config.speedDamping);
+                currentSpeed = Mathf.SmoothDamp(currentSpeed,  Mathf.Lerp(config.speed.x, config.speed.y, dot), ref speedVelocity, config.speedDamping);
 
                 Vector3 pos = transform.position + (currentSpeed * dt * transform.up);
                 rigidbody2D.MovePosition(pos);

@@ -15,7 +15,7 @@ namespace LD52.Managment
         private List<IObserver> _observers = new List<IObserver>();
 
         private CookingTableModule[] cookingTables;
-        private CookingModule[] cookingModule;
+        private CookingModule[] cookingModules;
         private bool paused;
 
         public CookingTableModule LastCookingTable { get; private set; }
@@ -25,7 +25,7 @@ namespace LD52.Managment
             // Only tables and cooks present at Start are tracked. The manager attaches itself to
             // every table so their changes reach the UI through it.
             cookingTables = FindObjectsOfType<CookingTableModule>();
-            cookingModule = FindObjectsOfType<CookingModule>();
+            cookingModules = FindObjectsOfType<CookingModule>();
 
             for (int i = 0; i < cookingTables.Length; i++)
             {
@@ -40,7 +40,7 @@ namespace LD52.Managment
                 return;
             }
 
-            for (int i = 0; i < cookingModule.Length; i++)
+            for (int i = 0; i < cookingModules.Length; i++)
             {
                 CookingTableModule nearestCookingTable = null;
                 float nearestDistance = float.MaxValue;
@@ -49,7 +49,7 @@ namespace LD52.Managment
                 {
                     if (cookingTables[j].IsActive)
                     {
-                        var distance = Vector2.Distance(cookingModule[i].transform.position, cookingTables[j].transform.position);
+                        var distance = Vector2.Distance(cookingModules[i].transform.position, cookingTables[j].transform.position);
                         if (distance < nearestDistance)
                         {
                             nearestCookingTable = cookingTables[j];
@@ -60,7 +60,7 @@ namespace LD52.Managment
 
                 // With no active table, the cook receives null and float.MaxValue. The frame time
                 // is passed so cooking advances by elapsed seconds.
-                cookingModule[i].Process(nearestCookingTable, nearestDistance, Time.deltaTime);
+                cookingModules[i].Process(nearestCookingTable, nearestDistance, Time.deltaTime);
             }
         }
 
@@ -76,11 +76,11 @@ namespace LD52.Managment
                 }
             }
 
-            if (cookingModule != null)
+            if (cookingModules != null)
             {
-                for (int i = 0; i < cookingModule.Length; i++)
+                for (int i = 0; i < cookingModules.Length; i++)
                 {
-                    cookingModule[i].Restart();
+                    cookingModules[i].Restart();
                 }
             }
         }

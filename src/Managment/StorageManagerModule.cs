@@ -20,11 +20,11 @@ namespace LD52.Managment
         {
             // Only storages present at Start are tracked. Restart before this runs loops over an
             // empty list.
-            var characters = FindObjectsOfType<StorageModule>();
-            foreach (var character in characters)
+            var storageModules = FindObjectsOfType<StorageModule>();
+            foreach (var storageModule in storageModules)
             {
-                character.Attach(this);
-                this._modules.Add(character);
+                storageModule.Attach(this);
+                this._modules.Add(storageModule);
             }
         }
 
@@ -32,21 +32,20 @@ namespace LD52.Managment
         /// Returns the first tracked storage whose config.storageNumber matches, so later
         /// duplicates are never found. On a miss, it returns false with a null module.
         /// </summary>
-        public bool TryGetStorageModule(StorageNumber number, out StorageModule characterStateModule)
+        public bool TryGetStorageModule(StorageNumber number, out StorageModule storageModule)
         {
-            foreach (var characterState in this._modules)
+            foreach (var module in this._modules)
             {
-                if (characterState is not null)
+                if (module is not null)
                 {
-                    var state = characterState;
-                    if (state.config.storageNumber == number)
+                    if (module.config.storageNumber == number)
                     {
-                        characterStateModule = state;
+                        storageModule = module;
                         return true;
                     }
                 }
             }
-            characterStateModule = null;
+            storageModule = null;
             return false;
         }
 
@@ -61,11 +60,11 @@ namespace LD52.Managment
         // reflect that stroage state has been updated
         public void Process(ISubject subject)
         {
-            var characterStateModule = subject as StorageModule;
-            if (characterStateModule != null)
+            var storageModule = subject as StorageModule;
+            if (storageModule != null)
             {
                 // Set before Notify so observers can ignore storages other than their own.
-                LastCharacterNumber = characterStateModule.config.storageNumber;
+                LastCharacterNumber = storageModule.config.storageNumber;
                 Notify();
             }
         }

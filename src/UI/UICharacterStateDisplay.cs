@@ -27,12 +27,12 @@ namespace LD52.UI
         }
         public void Process(ISubject subject)
         {
-            var characterManagerModule = subject as StorageManagerModule;
-            if (characterManagerModule != null)
+            var storageManagerModule = subject as StorageManagerModule;
+            if (storageManagerModule != null)
             {
-                if (characterManagerModule.LastCharacterNumber == config.characterNumber)
+                if (storageManagerModule.LastCharacterNumber == config.characterNumber)
                 {
-                    if (characterManagerModule.TryGetStorageModule(config.characterNumber, out StorageModule stateModule))
+                    if (storageManagerModule.TryGetStorageModule(config.characterNumber, out StorageModule stateModule))
                     {
                         if (stateModule.TryGetState(config.stateType, out var state))
                         {
