@@ -23,10 +23,8 @@ public class CookingTableVisualModule : MonoBehaviour, IObserver
 
     public void Process(ISubject subject)
     {
-        if (subject is CookingTableModule)
+        if (subject is CookingTableModule module)
         {
-            var module = subject as CookingTableModule;
-
             for (int i = 0; i < foodOrderVisual.Length; i++)
             {
                 // Preparation is checked before ready, so a slot that reports both is drawn at

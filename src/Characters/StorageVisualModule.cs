@@ -34,13 +34,13 @@ namespace LD52.Characters
                 {
                     // This uses float division: 25 of 100 gives 0.25, where integer division would
                     // give 0.
-                    animator.SetFloat("Blend", (float)state.Current / (float)state.Max);
+                    animator.SetFloat("Blend", (float)state.Current / state.Max);
                     return;
                 }
 
                 if (state.Current > 0)
                 {
-                    Color color = new Color(infillRenderer.color.r, infillRenderer.color.g, infillRenderer.color.b, infillRenderer.color.a);
+                    Color color = infillRenderer.color;
                     // Opacity rises by a quarter per unit and reaches full at 4, so 2 units give
                     // 0.5.
                     color.a = (state.Current / 4f);

@@ -17,9 +17,8 @@ namespace LD52.Items
 
         public void Process(ISubject subject)
         {
-            if (subject is CollectableModule)
+            if (subject is CollectableModule module)
             {
-                var module = subject as CollectableModule;
                 // Blend runs from 0 just after the item is consumed to 1 when it has regrown.
                 // Items that don't regenerate always report 1.
                 this.animator.SetFloat("Blend", module.RegenerationPercentage);

@@ -8,7 +8,7 @@ namespace LD52.Utils
     /// </summary>
     public class Subject : ISubject
     {
-        public int State { get; set; } = -0;
+        public int State { get; set; } = 0;
 
         private List<IObserver> _observers = new();
 
