@@ -28,7 +28,7 @@ namespace LD52.Characters
         /// </summary>
         public void Process(ISubject subject)
         {
-            if (subject is CustomerModule customer)
+            if (subject is CustomerModule)
             {
                 spriteRenderer.color = colorTint.Evaluate(Random.Range(0, 1f));
                 transform.localScale = Vector3.one * Random.Range(scaleVariation.x, scaleVariation.y);
